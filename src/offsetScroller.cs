@@ -27,7 +27,7 @@ public class offsetScroller
     {
         // Repeat keeps the offset in [0, 1); at time 7.5 s and speed 0.2 it gives 0.5.
         y = Mathf.Repeat(Time.time * scrollspeed, 1);
-        offset = new Vector2(y, savedOffset.x);
+        offset = new Vector2(y, savedOffset.y);
         renderer.sharedMaterial.SetTextureOffset("_MainTex", offset);
     }
 
