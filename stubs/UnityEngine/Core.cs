@@ -72,7 +72,6 @@ namespace UnityEngine
         public AudioSource audio => GetComponent<AudioSource>();
         public Collider collider => GetComponent<Collider>();
         public GUIText guiText => GetComponent<GUIText>();
-        public GameObject gameObject => this;
 
         public void SetActive(bool value)
         {
@@ -84,8 +83,6 @@ namespace UnityEngine
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.live && o.name == name);
 
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-
         /// <summary>Calls the method on each script here, with the value where it takes one.</summary>
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -95,9 +92,6 @@ namespace UnityEngine
             if (!answered && options == SendMessageOptions.RequireReceiver)
                 Engine.Error($"SendMessage {methodName} has no receiver on {name}");
         }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => SendMessage(methodName, value, options);
     }
 
     public class Component : Object
@@ -116,9 +110,8 @@ namespace UnityEngine
         public Component GetComponent(System.Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
-        public void SendMessage(string methodName, SendMessageOptions options) => gameObject.SendMessage(methodName, options);
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => gameObject.SendMessage(methodName, options);
+        public void BroadcastMessage(string methodName, SendMessageOptions options) => gameObject.SendMessage(methodName, null, options);
         public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, value, options);
 
         /// <summary>A copy with all field values, for Instantiate.</summary>
