@@ -11,14 +11,14 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            var source = original as GameObject ?? ((Component)original).gameObject;
+            var source = (GameObject)original;
             var clone = new GameObject(source.name + "(Clone)") { tag = source.tag };
             foreach (var c in source.components.Where(c => !(c is Transform)))
                 clone.Add(c.Clone(clone));
             clone.transform.position = position;
             clone.transform.rotation = rotation;
             Engine.Wake();
-            return original is Component ? clone.GetComponent(original.GetType()) : clone;
+            return clone;
         }
 
         /// <summary>Takes effect at the end of the frame.</summary>
@@ -31,7 +31,7 @@ namespace UnityEngine
             }
         }
 
-        public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
     }
 
     public sealed class GameObject : Object

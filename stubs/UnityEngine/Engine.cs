@@ -157,13 +157,12 @@ namespace UnityEngine
         static void Each(string method)
         {
             foreach (var s in Objects.SelectMany(o => o.components).OfType<MonoBehaviour>().Where(s => s.enabled).ToList())
-                if (s.gameObject.live && method != "Start" && s.started)
-                    Call(s, method);
-                else if (method == "Start" && !s.started)
-                {
-                    s.started = true;
-                    Call(s, method);
-                }
+            {
+                if (!s.gameObject.live || s.started != (method != "Start"))
+                    continue;
+                s.started = true;
+                Call(s, method);
+            }
         }
 
         static void Physics()
