@@ -118,14 +118,9 @@ public static class Scenes
         s.platform3 = Platform("platform3");
         s.homingbomb1 = Homing("enemyhomingbomb", false);
         s.homingbomb2 = Homing("enemyhomingblade", true);
-        for (int i = 1; i <= 3; i++)
-        {
-            var carrier = Body("weaponcarrier" + i);
-            carrier.AddComponent<weaponpickup>();
-            if (i == 1) s.weaponcarrier1 = carrier;
-            if (i == 2) s.weaponcarrier2 = carrier;
-            if (i == 3) s.weaponcarrier3 = carrier;
-        }
+        s.weaponcarrier1 = Body("weaponcarrier1").AddComponent<weaponpickup>().gameObject;
+        s.weaponcarrier2 = Body("weaponcarrier2").AddComponent<weaponpickup>().gameObject;
+        s.weaponcarrier3 = Body("weaponcarrier3").AddComponent<weaponpickup>().gameObject;
 
         GameObject Bullet(string name, int damage, System.Action<bullet> set = null)
         {

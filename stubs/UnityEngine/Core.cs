@@ -14,7 +14,7 @@ namespace UnityEngine
             var source = (GameObject)original;
             var clone = new GameObject(source.name + "(Clone)") { tag = source.tag };
             foreach (var c in source.components.Where(c => !(c is Transform)))
-                clone.Add(c.Clone(clone));
+                clone.Add(c.Clone());
             clone.transform.position = position;
             clone.transform.rotation = rotation;
             Engine.Wake();
@@ -75,10 +75,17 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            if (live && !value)
-                foreach (var c in components.OfType<Behaviour>().Where(c => c.enabled))
-                    Engine.Call(c, "OnDisable");
+            if (!value)
+                Disable();
             active = value;
+        }
+
+        /// <summary>OnDisable for the enabled scripts of a live object that is deactivated or goes.</summary>
+        internal void Disable()
+        {
+            if (live)
+                foreach (var c in components.OfType<MonoBehaviour>().Where(c => c.enabled))
+                    Engine.Call(c, "OnDisable");
         }
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.live && o.name == name);
@@ -115,7 +122,7 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, value, options);
 
         /// <summary>A copy with all field values, for Instantiate.</summary>
-        internal virtual Component Clone(GameObject owner) => (Component)MemberwiseClone();
+        internal virtual Component Clone() => (Component)MemberwiseClone();
     }
 
     public class Behaviour : Component
@@ -139,9 +146,9 @@ namespace UnityEngine
     {
         internal bool started;
 
-        internal override Component Clone(GameObject owner)
+        internal override Component Clone()
         {
-            var c = (MonoBehaviour)base.Clone(owner);
+            var c = (MonoBehaviour)base.Clone();
             c.started = false;
             return c;
         }
@@ -192,9 +199,9 @@ namespace UnityEngine
 
         public Material sharedMaterial { get => material; set => material = value; }
 
-        internal override Component Clone(GameObject owner)
+        internal override Component Clone()
         {
-            var c = (Renderer)base.Clone(owner);
+            var c = (Renderer)base.Clone();
             c.material = new Material { color = material.color, mainTexture = material.mainTexture, offsets = new Dictionary<string, Vector2>(material.offsets) };
             return c;
         }

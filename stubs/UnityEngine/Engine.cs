@@ -189,9 +189,7 @@ namespace UnityEngine
 
         static void Remove(GameObject o)
         {
-            if (o.live)
-                foreach (var c in o.components.OfType<Behaviour>().Where(c => c.enabled))
-                    Call(c, "OnDisable");
+            o.Disable();
             o.inScene = false;
             objects.Remove(o);
             timers.RemoveAll(t => t.owner.gameObject == o);
