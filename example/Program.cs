@@ -27,15 +27,19 @@ while (!Engine.quit && (line = Console.ReadLine()) != null)
         for (int frame = 0; frame < Math.Round(seconds * 60) && !Engine.quit; frame++)
             Engine.Frame();
     }
-    else if (command == "touch" && word.Length == 3)
-        Engine.Touch(float.Parse(word[1]), float.Parse(word[2]));
+    else if ((command == "touch" || command == "tap") && word.Length == 3
+        && float.TryParse(word[1], out float x) && float.TryParse(word[2], out float y))
+    {
+        if (command == "touch")
+            Engine.Touch(x, y);
+        else
+        {
+            Engine.Tap(x, y);
+            Engine.Frame();
+        }
+    }
     else if (command == "release")
         Engine.Release();
-    else if (command == "tap" && word.Length == 3)
-    {
-        Engine.Tap(float.Parse(word[1]), float.Parse(word[2]));
-        Engine.Frame();
-    }
     else if (command == "key escape")
     {
         Engine.Key(KeyCode.Escape);
@@ -44,7 +48,15 @@ while (!Engine.quit && (line = Console.ReadLine()) != null)
     else if (command == "show")
     {
         Console.WriteLine($"scene {Application.loadedLevelName}, {Time.timeSinceLevelLoad:0.0} s since load, Score {PlayerPrefs.GetInt("Score")}");
-        Console.WriteLine("objects: " + string.Join(", ", Engine.Objects.GroupBy(o => o.name).Select(g => g.Count() > 1 ? $"{g.Key} x{g.Count()}" : g.Key)));
+        Console.WriteLine("objects:");
+        foreach (var o in Engine.Objects)
+        {
+            var material = o.renderer?.material;
+            var offset = material?.GetTextureOffset("_MainTex") ?? new Vector2();
+            Console.WriteLine($"  {o.name} at {o.transform.position}"
+                + (material?.mainTexture != null ? $" texture {material.mainTexture.name}" : "")
+                + (offset.x != 0 || offset.y != 0 ? $" offset {offset}" : ""));
+        }
         var player = GameObject.Find("player");
         if (player != null)
             Console.WriteLine($"player at {player.transform.position}");
