@@ -22,6 +22,7 @@ public class enemyhomingbomb : MonoBehaviour
     private float counter;
     public float rotationSpeed;
     private Vector3 euler;     
+    private bool dead;
 
     public enemyhomingbomb()
     {
@@ -152,6 +153,9 @@ public class enemyhomingbomb : MonoBehaviour
     /// </summary>
     public virtual void onDeath()
     {
+        // A second killing hit before the Destroy takes effect pays nothing more.
+        if (dead)
+            return;
         // Past the cap time no orb drops, and expDrop becomes zero so score is still paid.
         if (ExperienceCap == true && Time.timeSinceLevelLoad > ExperienceCapTime)
             expDrop = 0;
@@ -162,6 +166,7 @@ public class enemyhomingbomb : MonoBehaviour
         }
         if (expDrop <= 0)
         {
+            dead = true;
             // Score is kept in PlayerPrefs and saved right away on every kill.
             PlayerPrefs.SetInt("Score", (PlayerPrefs.GetInt("Score") + ScorePoints));
             PlayerPrefs.Save();

@@ -29,6 +29,7 @@ public class orbenemy : MonoBehaviour {
 	private float randomFlightSpeed;
 
 	private float InstantDeathRoll;
+	private bool dead;
 	
 	public virtual void Start () {
 		// Time since level load sets the extra health: 0–59 s adds nothing, 60–119 s adds 4,
@@ -96,9 +97,7 @@ public class orbenemy : MonoBehaviour {
 		// out-of-range enemy still waits a full FireRate before retrying.
 		if(counter > FireRate) {
 			
-			// twinShotRNG and singleShotRNG read target without a null check, unlike the patterns
-			// below.
-			if(twinShotRNG == true)
+			if(twinShotRNG == true && target != null)
 			if(transform.position.x > target.transform.position.x + minAttackRange) {
 				GameObject instantiatedShot = (GameObject)Instantiate(bulletType, transform.position - new Vector3(0.5f, 0.1f, 0), Quaternion.Euler(-90, 0, 0));
 				GameObject instantiatedShot2 = (GameObject)Instantiate(bulletType, transform.position - new Vector3(0.5f, 0.1f, 0), Quaternion.Euler(-90, 0, 0));
@@ -118,7 +117,7 @@ public class orbenemy : MonoBehaviour {
 				counter = 0;
 			}
 			
-			if(singleShotRNG == true)
+			if(singleShotRNG == true && target != null)
 			if(transform.position.x > target.transform.position.x + minAttackRange) {
 				
 				GameObject instantiatedShot3 = (GameObject)Instantiate(bulletType, transform.position - new Vector3(0.5f, 0.1f, 0), Quaternion.Euler(-90, 0, 0));
@@ -187,8 +186,8 @@ public class orbenemy : MonoBehaviour {
 
 	
 	/// <summary>
-	/// Coroutine; the random-death roll runs before damage, so onDeath can fire here and again
-	/// below if health also drops to 0 or less.
+	/// Coroutine; the random-death roll runs before damage, and a roll that kills leaves nothing
+	/// for the onDeath below to pay.
 	/// </summary>
 	public virtual IEnumerator hit(int damagetaken) {
 		
@@ -257,6 +256,9 @@ public class orbenemy : MonoBehaviour {
 	/// </summary>
 	public virtual void onDeath () {
 
+		// A second killing hit before the Destroy takes effect pays nothing more.
+		if(dead)
+			return;
 		if(ExperienceCap == true && Time.timeSinceLevelLoad > ExperienceCapTime)
 			expDrop = 0;			
 		else {
@@ -265,11 +267,12 @@ public class orbenemy : MonoBehaviour {
 		}
 
 		if(expDrop <= 0) {
+			dead = true;
 			PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score") + ScorePoints);
 			PlayerPrefs.Save();			
 			Instantiate(explosion, transform.position, Quaternion.Euler(-90, Random.Range(-180, 180), 0));
 		
-			if(dyingShot == true)
+			if(dyingShot == true && target != null)
 			if(transform.position.x > target.transform.position.x + 5)
 				Instantiate(bulletType, transform.position, Quaternion.Euler(-90, 0, 0));
 		

@@ -56,13 +56,13 @@ public class shiphealth : MonoBehaviour {
 			PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score"));
 			PlayerPrefs.Save();
 		}
-		// SoundOn is forced to "True" here, so the check below always takes the "True" branch.
-		PlayerPrefs.SetString("SoundOn","True");
+		// The saved sound choice is kept, and a saved "False" silences this run too.
 	
 	
 		if (PlayerPrefs.GetString("SoundOn") == "False") {
 			PlayerPrefs.SetString("SoundOn", "False");
 			PlayerPrefs.Save();
+			AudioListener.volume = 0;
 		}else{
 			PlayerPrefs.SetString("SoundOn", "True");
 			PlayerPrefs.Save();

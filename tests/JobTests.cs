@@ -201,6 +201,7 @@ public class JobTests
         Assert.True(enemy.transform.position.x < 6);
         Assert.Equal(2, Count("shipbullet"));
         enemy.SendMessage("hit", 3);
+        enemy.SendMessage("missilehit");
         Engine.Frame();
         Assert.Equal(0, Count("enemyship2"));
         Assert.Equal(3, Count("experience"));
@@ -208,6 +209,10 @@ public class JobTests
         var bomb = Spawn(Spawner.homingbomb1, 0, 4, 0.5f);
         Wait(1);
         Assert.True((bomb.transform.position - Find("player").transform.position).magnitude < 8.9f);
+        bomb.SendMessage("hit", 20);
+        bomb.SendMessage("missilehit");
+        Engine.Frame();
+        Assert.Equal(45, Score);
     }
 
     [Fact]
