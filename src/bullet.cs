@@ -55,17 +55,16 @@ public class bullet
     /// </summary>
     public virtual void OnTriggerEnter(Collider other)
     {
-        bool isTrue = true;
         if (other.tag == "enemy")
         {
             // Checked before the decrement, so a bullet going from 1 to 0 survives this hit.
-            if (PenetrateAbility == isTrue && PenetrateForce <= 0)
+            if (PenetrateAbility && PenetrateForce <= 0)
             {
                 // Integer division: damage 1 or 2 sends 0, damage 6 sends 2.
                 other.BroadcastMessage("hit", bulletDamage / 3, SendMessageOptions.DontRequireReceiver);
                 Object.Destroy(gameObject);
             }
-            if (PenetrateAbility == isTrue && PenetrateForce >= 1)
+            if (PenetrateAbility && PenetrateForce >= 1)
             {
                 other.BroadcastMessage("hit", bulletDamage, SendMessageOptions.DontRequireReceiver);
                 PenetrateForce--;
@@ -77,7 +76,7 @@ public class bullet
             }
             // Destroy is deferred to the end of the frame, so the explosion roll still runs after
             // a killing hit.
-            if (SubAoe == isTrue)
+            if (SubAoe)
             {
                 // The int overload returns 0 to 98, so a chance of 50 passes on 51 of 99 rolls.
                 RollForAOE = Random.Range(0, 99);
@@ -87,7 +86,7 @@ public class bullet
                 }
             }
         }
-        if (other.tag == "enemybullet" && EraseEnemyBullets == isTrue)
+        if (other.tag == "enemybullet" && EraseEnemyBullets)
         {
             other.BroadcastMessage("DestroyBullet", 1, SendMessageOptions.DontRequireReceiver);
         }

@@ -28,7 +28,6 @@ public class missile
 
     public virtual void Update()
     {
-        bool isTrue = true;
         timecount += Time.deltaTime;
         if (!bombMode)
         {
@@ -44,7 +43,7 @@ public class missile
                 Object.Destroy(gameObject);
             }
         }
-        if (bombMode == isTrue)
+        if (bombMode)
         {
             transform.Translate(0, acceleration * Time.deltaTime, 0);
             if (acceleration < maxSpeed)
