@@ -59,9 +59,8 @@ public class orbenemy : MonoBehaviour {
 		
 		if(rotateBody == true) {
 		
-			var randomRotation = Random.Range(-6,6);
 			Vector3 spin = rigidbody.angularVelocity;
-			spin.y = randomRotation;
+			spin.y = Random.Range(-6,6);
 			rigidbody.angularVelocity = spin;
 
 		}
@@ -132,12 +131,10 @@ public class orbenemy : MonoBehaviour {
 
 			if(aimedShot == true && target != null)
 			if(transform.position.x > target.transform.position.x + minAttackRange)
-			if(transform.position.x > target.transform.position.x + minAttackRange)
 				Instantiate(bulletType, transform.position, Quaternion.Euler(-90, 0, 0));
 
 			
 			if(singleShotStraight == true && target != null)				
-			if(transform.position.x > target.transform.position.x + minAttackRange)
 			if(transform.position.x > target.transform.position.x + minAttackRange)
 				Instantiate(bulletType, transform.position, Quaternion.Euler(-90, 0, 0));
 			
@@ -148,14 +145,12 @@ public class orbenemy : MonoBehaviour {
 				GameObject instantiatedShot2 = (GameObject)Instantiate(bulletType, transform.position - new Vector3(0.5f, 0.1f, 0), Quaternion.Euler(-90, 0, 0));
 				
 				// Fixed spread of +2 and -2 on z, with 0 added for the tri pattern.
-				var zPositionOff = 2;
 				Vector3 shotVelocity = instantiatedShot.rigidbody.velocity;
-				shotVelocity.z = zPositionOff;
+				shotVelocity.z = 2;
 				instantiatedShot.rigidbody.velocity = shotVelocity;
 			
-				zPositionOff = -2;
 				shotVelocity = instantiatedShot2.rigidbody.velocity;
-				shotVelocity.z = zPositionOff;
+				shotVelocity.z = -2;
 				instantiatedShot2.rigidbody.velocity = shotVelocity;
 			}
 				
@@ -165,19 +160,16 @@ public class orbenemy : MonoBehaviour {
 				GameObject instantiatedShot2 = (GameObject)Instantiate(bulletType, transform.position - new Vector3(0.5f, 0.1f, 0), Quaternion.Euler(-90, 0, 0));
 				GameObject instantiatedShot3 = (GameObject)Instantiate(bulletType, transform.position - new Vector3(0.5f, 0.1f, 0), Quaternion.Euler(-90, 0, 0));
 				
-				var zPositionOff = 2;
 				Vector3 shotVelocity = instantiatedShot.rigidbody.velocity;
-				shotVelocity.z = zPositionOff;
+				shotVelocity.z = 2;
 				instantiatedShot.rigidbody.velocity = shotVelocity;
 			
-				zPositionOff = 0;
 				shotVelocity = instantiatedShot2.rigidbody.velocity;
-				shotVelocity.z = zPositionOff;
+				shotVelocity.z = 0;
 				instantiatedShot2.rigidbody.velocity = shotVelocity;
 				
-				zPositionOff = -2;
 				shotVelocity = instantiatedShot3.rigidbody.velocity;
-				shotVelocity.z = zPositionOff;
+				shotVelocity.z = -2;
 				instantiatedShot3.rigidbody.velocity = shotVelocity;
 			}
 			counter = 0;
