@@ -195,7 +195,7 @@ public class enemyspawner : MonoBehaviour
         InvokeRepeating("HomingDeathBomb", 60.0f, Random.Range(25, 40));
         // Platforms only spawn on levels with an index above 2
         if (Application.loadedLevel > 2)
-            InvokeRepeating("SpawnPlatform", 4.0f, (float)Random.Range(25, 45));
+            InvokeRepeating("SpawnPlatform", 4.0f, Random.Range(25, 45));
         // The first spawn and the repeat delay are each drawn once, so every later boss comes at
         // the same interval.
         InvokeRepeating("Boss", Random.Range(100, 110), Random.Range(80, 90));

@@ -186,9 +186,8 @@ public class shiphealth : MonoBehaviour {
 		PlayerPrefs.SetInt("iOSButtonDisplay",0);
 		PlayerPrefs.Save();
 		System.GC.Collect();
-		string lvlName = Application.loadedLevelName;
 		// Reloads the current scene by name, so this works in any level that uses the ship.
-		Application.LoadLevel(lvlName);
+		Application.LoadLevel(Application.loadedLevelName);
 		
 					
 				

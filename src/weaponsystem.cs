@@ -344,13 +344,12 @@ public class weaponsystem : MonoBehaviour {
 				missilecounter =0;
 				
 				//VERY HACKY
-				float xPos = 0.39f; 
 				// Parks the ticker at 0.39, back under the 0.8 limit, so Update drives it again
 				// next frame from the reset missilecounter. This also frees a ticker that ran past
 				// 0.8 while nothing fired.
 				Vector3 curPos;
 				curPos = coolDownTicker.transform.position;
-				curPos.x = xPos;
+				curPos.x = 0.39f;
 				coolDownTicker.transform.position = curPos;
 			}
 			if(currentWeapon ==2){
@@ -365,10 +364,9 @@ public class weaponsystem : MonoBehaviour {
 				missilecounter =0;
 				
 				//VERY HACKY
-				float xPos = 0.39f; 
 				Vector3 curPos;
 				curPos = coolDownTicker.transform.position;
-				curPos.x = xPos;
+				curPos.x = 0.39f;
 				coolDownTicker.transform.position = curPos;
 			}
 			if(currentWeapon ==3){
@@ -383,10 +381,9 @@ public class weaponsystem : MonoBehaviour {
 				missilecounter =0;
 				
 				//VERY HACKY
-				float xPos = 0.39f; 
 				Vector3 curPos;
 				curPos = coolDownTicker.transform.position;
-				curPos.x = xPos;
+				curPos.x = 0.39f;
 				coolDownTicker.transform.position = curPos;
 			}
 		}
