@@ -38,11 +38,11 @@ public class enemybullet : MonoBehaviour
             // lifetime runs out.
             if (target != null)
             {
-                Vector3 vel = target.transform.position - transform.position;
-                vel = vel.normalized;
+                Vector3 direction = target.transform.position - transform.position;
+                direction = direction.normalized;
                 // A single push at spawn, so the shot flies straight at where the player was and
                 // does not track them.
-                rigidbody.AddForce(vel * bulletSpeed);
+                rigidbody.AddForce(direction * bulletSpeed);
             }
         }
         if (aimedShot == false)

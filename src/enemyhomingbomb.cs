@@ -73,11 +73,11 @@ public class enemyhomingbomb : MonoBehaviour
         {
             if (target != null)
             {
-                Vector3 vel = target.transform.position - transform.position;
-                vel = vel.normalized;
+                Vector3 direction = target.transform.position - transform.position;
+                direction = direction.normalized;
                 // Force is scaled by deltaTime so the pull toward the player does not depend on
                 // frame rate.
-                rigidbody.AddForce(vel * HomingAggression * Time.deltaTime);
+                rigidbody.AddForce(direction * HomingAggression * Time.deltaTime);
             }
             // smooth rotation
             euler.y = (euler.y + rotationSpeed * Time.deltaTime) % 360;

@@ -28,11 +28,11 @@ public class experience
     {
         if (target != null)
         {
-            Vector3 pos = (target.transform.position - transform.position);
-            pos = pos.normalized;
+            Vector3 direction = (target.transform.position - transform.position);
+            direction = direction.normalized;
             // Force is scaled by frame time, so the pull toward the player is about 820 per
             // second.
-            rigidbody.AddForce(pos * 820 * Time.deltaTime);
+            rigidbody.AddForce(direction * 820 * Time.deltaTime);
         }
         // Pickups vanish after lifeDuration seconds, 10 by default.
         lifeTimeCountDown += Time.deltaTime;

@@ -4,7 +4,7 @@ using UnityEngine;
 public class offsetScroller
     : MonoBehaviour
 {
-    private float y;
+    private float offsetX;
 
     public Vector2 offset;
 
@@ -26,8 +26,8 @@ public class offsetScroller
     public virtual void Update()
     {
         // Repeat keeps the offset in [0, 1); at time 7.5 s and speed 0.2 it gives 0.5.
-        y = Mathf.Repeat(Time.time * scrollspeed, 1);
-        offset = new Vector2(y, savedOffset.y);
+        offsetX = Mathf.Repeat(Time.time * scrollspeed, 1);
+        offset = new Vector2(offsetX, savedOffset.y);
         renderer.sharedMaterial.SetTextureOffset("_MainTex", offset);
     }
 
