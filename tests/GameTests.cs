@@ -5,11 +5,11 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>One test a job of ../shared/JOBS.md, played from the scenes as example/ builds them.</summary>
-public class JobTests
+/// <summary>One test for each thing the game does, played from the scenes as example/ builds them.</summary>
+public class GameTests
 {
     [Fact]
-    public void J1_Boot_forwards_to_the_menu()
+    public void Boot_forwards_to_the_menu()
     {
         Start("loader");
         Engine.Frame();
@@ -17,7 +17,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_MainMenu_buttons_start_the_levels_idling_opens_the_story_and_the_music_stays()
+    public void MainMenu_buttons_start_the_levels_idling_opens_the_story_and_the_music_stays()
     {
         string[] levels = { "game", "game2", "game3", "game4", "game5" };
         float[] heights = { 200, 310, 420, 540, 650 };
@@ -38,9 +38,9 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_QuitOverlay_hides_the_menu_and_saves_the_score_or_just_quits()
+    public void QuitOverlay_hides_the_menu_and_saves_the_score_or_just_quits()
     {
-        string file = Path.Combine(Path.GetTempPath(), "j3-prefs-" + System.Guid.NewGuid());
+        string file = Path.Combine(Path.GetTempPath(), "quit-prefs-" + System.Guid.NewGuid());
         Start("menu", file);
         PlayerPrefs.SetInt("Score", 42);
         Escape();
@@ -59,7 +59,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_StoryScroller_climbs_30_a_second_and_1_in_z()
+    public void StoryScroller_climbs_30_a_second_and_1_in_z()
     {
         Start("storyscroller");
         Wait(1);
@@ -68,7 +68,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_Background_scrolls_x_keeps_its_saved_y_and_gets_it_back_on_disable()
+    public void Background_scrolls_x_keeps_its_saved_y_and_gets_it_back_on_disable()
     {
         Quiet();
         Wait(2);
@@ -81,7 +81,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_JetFlame_cycles_fire1_fire2_fire3_fire2()
+    public void JetFlame_cycles_fire1_fire2_fire3_fire2()
     {
         Quiet();
         var shown = new List<string>();
@@ -96,7 +96,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_Steering_follows_the_finger_and_Back_pauses_and_resumes()
+    public void Steering_follows_the_finger_and_Back_pauses_and_resumes()
     {
         var player = Quiet();
         Engine.Touch(200, 360);
@@ -118,7 +118,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_PlayerWeapons_fire_while_touched_change_with_level_and_weapon_and_missiles_follow_the_ticker()
+    public void PlayerWeapons_fire_while_touched_change_with_level_and_weapon_and_missiles_follow_the_ticker()
     {
         var player = Quiet();
         var ticker = Find("ticker").transform;
@@ -138,7 +138,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_Pickups_drift_in_expire_raise_the_level_and_switch_the_weapon()
+    public void Pickups_drift_in_expire_raise_the_level_and_switch_the_weapon()
     {
         var player = Quiet();
         for (int i = 0; i < 20; i++)
@@ -163,7 +163,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_PlayerShots_kill_an_enemy_and_missiles_explode_on_hitting()
+    public void PlayerShots_kill_an_enemy_and_missiles_explode_on_hitting()
     {
         Quiet();
         Spawn(Spawner.debris1, -3, 0, 0.5f);
@@ -182,7 +182,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_EnemyWaves_come_in_and_the_timed_spawns_follow()
+    public void EnemyWaves_come_in_and_the_timed_spawns_follow()
     {
         Start("game");
         Find("player").collider.enabled = false;
@@ -193,7 +193,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_Enemies_fly_left_fire_and_die_paying_Score_and_orbs()
+    public void Enemies_fly_left_fire_and_die_paying_Score_and_orbs()
     {
         Quiet();
         var enemy = Spawn(Spawner.enemy2, 8);
@@ -216,7 +216,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_ShipHealth_shows_the_HUD_loses_lives_and_reloads_after_game_over()
+    public void ShipHealth_shows_the_HUD_loses_lives_and_reloads_after_game_over()
     {
         var player = Quiet();
         PlayerPrefs.SetInt("Score", 50);
