@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>The rules that the jobs rest on, a group a script.</summary>
+/// <summary>The rules that the game rests on, a group a script.</summary>
 public class BulletRules
 {
     static (bullet shot, orbenemy target) Shoot(GameObject shotPrefab, GameObject targetPrefab)
