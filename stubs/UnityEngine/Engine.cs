@@ -36,7 +36,6 @@ namespace UnityEngine
         /// <summary>What the GUI drew in the last frame: buttons, labels, textures and shown GUITexts.</summary>
         public static readonly List<string> drawn = new List<string>();
         public static bool quit;
-        public static int errors;
 
         public static IEnumerable<GameObject> Objects => objects.Where(o => o.live);
 
@@ -57,7 +56,6 @@ namespace UnityEngine
             Input.key = null;
             GUI.tap = null;
             quit = false;
-            errors = 0;
             AudioListener.volume = 1;
             PlayerPrefs.Load(prefsFile);
             Random.seed = seed;
@@ -249,7 +247,6 @@ namespace UnityEngine
         /// <summary>Printed to the error stream; the frame goes on, as in Unity.</summary>
         internal static void Error(string message)
         {
-            errors++;
             Console.Error.WriteLine(message);
         }
     }
